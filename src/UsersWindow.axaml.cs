@@ -30,7 +30,7 @@ public partial class UsersWindow : Window
                 UserProfile.Text = user.Name + " - Ползователь";
                 GuestOrUserView();
                 break;
-            case "manger":
+            case "manager":
                 UserProfile.Text = user.Name + " - Менеджер";
                 break;
             default:

@@ -94,6 +94,24 @@ public class JobTests
     }
 
     [AvaloniaFact]
+    public void RoleView_EachRoleGetsItsLineAndOnlyTheUserIsReadOnly()
+    {
+        foreach (var (email, password, line, enabled) in new[]
+                 {
+                     ("koshka@mur.ru", "meow123", "Кошка Кошковна - Администратор", true),
+                     ("kisa@meow.com", "purrfect99", "Киса Мурлыковна - Менеджер", true),
+                     ("matroskin@prostokvasha.ru", "milk_lover", "Кот Матроскин - Ползователь", false),
+                 })
+        {
+            var main = new MainWindow();
+            main.Show();
+            var users = SignIn(main, email, password)!;
+            Assert.Equal(line, Get<TextBlock>(users, "UserProfile").Text);
+            Assert.Equal([enabled, enabled, enabled], ListControlsEnabled(users));
+        }
+    }
+
+    [AvaloniaFact]
     public void UsersList_SearchFilterAndSortCombine()
     {
         var users = SignIn(new MainWindow(), "koshka@mur.ru", "meow123")!;

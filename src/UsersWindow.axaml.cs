@@ -11,12 +11,12 @@ public partial class UsersWindow : Window
     /// The ListBox is bound to this one instance once, so ShowUsers must refill it in place rather
     /// than replace it.
     /// </summary>
-    private ObservableCollection<User> UsersCollecction = new ObservableCollection<User>();
+    private ObservableCollection<User> UsersCollection = new ObservableCollection<User>();
 
     public UsersWindow(User user)
     {
         InitializeComponent();
-        UserListBox.ItemsSource = UsersCollecction;
+        UserListBox.ItemsSource = UsersCollection;
         // Runs before any role check, so every role, including guests, sees the full unfiltered
         // list.
         ShowUsers();
@@ -78,8 +78,8 @@ public partial class UsersWindow : Window
                 break;
         }
 
-        UsersCollecction.Clear();
-        foreach (User row in bd) UsersCollecction.Add(row);
+        UsersCollection.Clear();
+        foreach (User row in bd) UsersCollection.Add(row);
     }
 
     private void FilterBox_OnSelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -50,20 +50,20 @@ public partial class UsersWindow : Window
 
     private void ShowUsers()
     {
-        IEnumerable<User> bd = Users._users;
+        IEnumerable<User> users = Users._users;
         string? filterItem = FilterBox.SelectionBoxItem as string;
         // The "Без фильтрации" item and an empty selection both skip the domain filter.
         if (!string.IsNullOrWhiteSpace(filterItem) && filterItem != "Без фильтрации")
         {
             // EndsWith here is culture-sensitive and case-sensitive, so ".COM" does not match
             // ".com".
-            bd = bd.Where(u => u.Email.EndsWith(filterItem));
+            users = users.Where(u => u.Email.EndsWith(filterItem));
         }
 
         string? search = SearchBox.Text;
         if (!string.IsNullOrWhiteSpace(search))
         {
-            bd = bd.Where(u => u.Email.Contains(search));
+            users = users.Where(u => u.Email.Contains(search));
         }
 
         string? sortItem = SortBox.SelectionBoxItem as string;
@@ -71,15 +71,15 @@ public partial class UsersWindow : Window
         switch (sortItem)
         {
             case "По возрастанию":
-                bd = bd.OrderBy(u => u.Email);
+                users = users.OrderBy(u => u.Email);
                 break;
             case "По убыванию":
-                bd = bd.OrderByDescending(u => u.Email);
+                users = users.OrderByDescending(u => u.Email);
                 break;
         }
 
         UsersCollection.Clear();
-        foreach (User row in bd) UsersCollection.Add(row);
+        foreach (User row in users) UsersCollection.Add(row);
     }
 
     private void FilterBox_OnSelectionChanged(object sender, SelectionChangedEventArgs e)

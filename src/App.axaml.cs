@@ -4,7 +4,7 @@ using Avalonia.Markup.Xaml;
 
 namespace DemoCats;
 
-public class App : Avalonia.Application
+public class App : Application
 {
     public override void Initialize()
     {

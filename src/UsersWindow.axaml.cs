@@ -34,7 +34,7 @@ public partial class UsersWindow : Window
                 UserProfile.Text = user.Name + " - Менеджер";
                 break;
             default:
-                UserProfile.Text = $"Вы зашли как гость";
+                UserProfile.Text = "Вы зашли как гость";
                 GuestOrUserView();
                 break;
         }
